@@ -26,6 +26,10 @@ namespace ScreenMemo
 				if ((components != null)) {
 					components.Dispose();
 				}
+				// The PictureBox does not dispose its image; release the desktop copy here.
+				if (BackgroundPictureBox.Image != null) {
+					BackgroundPictureBox.Image.Dispose();
+				}
 			}
 			base.Dispose(disposing);
 		}

@@ -104,10 +104,14 @@ namespace ScreenMemo
 				ReDrawRect(OldRect, NewRect, e.X, e.Y);
 
 				//選択した色の四角を書く
-				Graph.FillRectangle(new System.Drawing.SolidBrush(TransparencyColor), NewRect);
+				System.Drawing.SolidBrush FillBrush = new System.Drawing.SolidBrush(TransparencyColor);
+				Graph.FillRectangle(FillBrush, NewRect);
+				FillBrush.Dispose();
 
 				//枠線を書く
-				Graph.DrawRectangle(new System.Drawing.Pen(BorderColor), NewRect.X - 1, NewRect.Y - 1, NewRect.Width + 1, NewRect.Height + 1);
+				System.Drawing.Pen BorderPen = new System.Drawing.Pen(BorderColor);
+				Graph.DrawRectangle(BorderPen, NewRect.X - 1, NewRect.Y - 1, NewRect.Width + 1, NewRect.Height + 1);
+				BorderPen.Dispose();
 
 				//今のRectを記憶
 				OldRect = NewRect;
@@ -180,10 +184,10 @@ namespace ScreenMemo
 			ClientSize = new System.Drawing.Size(Width, Height);
 			Location = new System.Drawing.Point(Left, Top);
 
-			// If both colors match, the background would be invisible too, so both fall back to
-			// Blue.
+			// If both colors match, the background would be invisible too, so both fall back to the
+			// designer's White background and Blue key.
 			if (this.BackgroundColor == this.TransparencyColor) {
-				this.BackColor = this.BackgroundColor = System.Drawing.Color.Blue;
+				this.BackColor = this.BackgroundColor = System.Drawing.Color.White;
 				this.TransparencyKey = this.TransparencyColor = System.Drawing.Color.Blue;
 			} else {
 				this.BackColor = BackgroundColor;
@@ -231,6 +235,7 @@ namespace ScreenMemo
 
 			//前の四角と新しい四角が重なっていない部分を描く
 			System.Drawing.Graphics Graph = this.CreateGraphics();
+			System.Drawing.SolidBrush EraseBrush = new System.Drawing.SolidBrush(BackgroundColor);
 
 			if (DX < UX) {
 				right = true;
@@ -243,7 +248,8 @@ namespace ScreenMemo
 			// is erased, because a partial strip would leave remnants behind.
 			if (!(IsLower == lower) || !(IsRight == right)) {
 				OldRect = EditRect(OldRect);
-				Graph.FillRectangle(new System.Drawing.SolidBrush(BackgroundColor), OldRect);
+				Graph.FillRectangle(EraseBrush, OldRect);
+				EraseBrush.Dispose();
 				Graph.Dispose();
 				IsLower = lower;
 				IsRight = right;
@@ -263,7 +269,7 @@ namespace ScreenMemo
 					Rec = new System.Drawing.Rectangle(OldRect.X, OldRect.Y, H, OldRect.Height);
 				}
 				Rec = EditRect(Rec);
-					Graph.FillRectangle(new System.Drawing.SolidBrush(BackgroundColor), Rec);
+					Graph.FillRectangle(EraseBrush, Rec);
 			}
 
 			//同様に高さも処理
@@ -278,9 +284,10 @@ namespace ScreenMemo
 					Rec = new System.Drawing.Rectangle(OldRect.X, OldRect.Y, OldRect.Width, H);
 				}
 				Rec = EditRect(Rec);
-					Graph.FillRectangle(new System.Drawing.SolidBrush(BackgroundColor), Rec);
+					Graph.FillRectangle(EraseBrush, Rec);
 			}
 
+			EraseBrush.Dispose();
 			Graph.Dispose();
 		}
 		private System.Drawing.Rectangle EditRect(System.Drawing.Rectangle rect)

@@ -72,7 +72,7 @@ namespace ScreenMemo.Tests
 
 		[Theory]
 		[InlineData(System.Drawing.KnownColor.Yellow, System.Drawing.KnownColor.Green, System.Drawing.KnownColor.Yellow, System.Drawing.KnownColor.Green)]
-		[InlineData(System.Drawing.KnownColor.Red, System.Drawing.KnownColor.Red, System.Drawing.KnownColor.Blue, System.Drawing.KnownColor.Blue)]
+		[InlineData(System.Drawing.KnownColor.Red, System.Drawing.KnownColor.Red, System.Drawing.KnownColor.White, System.Drawing.KnownColor.Blue)]
 		public void LoadAppliesColours(System.Drawing.KnownColor Background, System.Drawing.KnownColor Transparency, System.Drawing.KnownColor BackColor, System.Drawing.KnownColor Key)
 		{
 			TestOverlay Overlay = new TestOverlay();
@@ -98,11 +98,11 @@ namespace ScreenMemo.Tests
 			CaptureBackgroundWindow Background = new CaptureBackgroundWindow();
 			Background.Show();
 			System.Drawing.Size Client = Background.ClientSize;
-			System.Drawing.Image Picture = ((System.Windows.Forms.PictureBox)Background.Controls[0]).Image;
+			System.Drawing.Size Picture = ((System.Windows.Forms.PictureBox)Background.Controls[0]).Image.Size;
 			Background.Close();
 
 			Assert.Equal(Expected, Client);
-			Assert.Equal(Expected, Picture.Size);
+			Assert.Equal(Expected, Picture);
 		}
 	}
 
