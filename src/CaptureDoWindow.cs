@@ -228,7 +228,7 @@ namespace ScreenMemo
 		/// </summary>
 		void ReDrawRect(System.Drawing.Rectangle OldRect, System.Drawing.Rectangle NewRect, int UX, int UY)
 		{
-			int H;
+			int Difference;
 
 			bool right = false;
 			bool lower = false;
@@ -258,15 +258,15 @@ namespace ScreenMemo
 
 			if (OldRect.Width > NewRect.Width) {
 				//横幅の差を取得
-				H = OldRect.Width - NewRect.Width;
+				Difference = OldRect.Width - NewRect.Width;
 				//四角外辺部から外側に、
 				System.Drawing.Rectangle Rec;
 				if (DX < UX) {
 					// Dragging right, the stale strip lies past the new right edge; dragging left
 					// it lies at the old left edge.
-					Rec = new System.Drawing.Rectangle(NewRect.X + NewRect.Width, OldRect.Y, H, OldRect.Height);
+					Rec = new System.Drawing.Rectangle(NewRect.X + NewRect.Width, OldRect.Y, Difference, OldRect.Height);
 				} else {
-					Rec = new System.Drawing.Rectangle(OldRect.X, OldRect.Y, H, OldRect.Height);
+					Rec = new System.Drawing.Rectangle(OldRect.X, OldRect.Y, Difference, OldRect.Height);
 				}
 				Rec = EditRect(Rec);
 					Graph.FillRectangle(EraseBrush, Rec);
@@ -275,13 +275,13 @@ namespace ScreenMemo
 			//同様に高さも処理
 			if (OldRect.Height > NewRect.Height) {
 				//高さの差を取得
-				H = OldRect.Height - NewRect.Height;
+				Difference = OldRect.Height - NewRect.Height;
 				//四角外辺部から外側に、
 				System.Drawing.Rectangle Rec;
 				if (DY < UY) {
-					Rec = new System.Drawing.Rectangle(OldRect.X, NewRect.Y + NewRect.Height, OldRect.Width, H);
+					Rec = new System.Drawing.Rectangle(OldRect.X, NewRect.Y + NewRect.Height, OldRect.Width, Difference);
 				} else {
-					Rec = new System.Drawing.Rectangle(OldRect.X, OldRect.Y, OldRect.Width, H);
+					Rec = new System.Drawing.Rectangle(OldRect.X, OldRect.Y, OldRect.Width, Difference);
 				}
 				Rec = EditRect(Rec);
 					Graph.FillRectangle(EraseBrush, Rec);
