@@ -247,7 +247,7 @@ namespace ScreenMemo
 			// When the drag crosses the start point to another quadrant, the whole old rectangle
 			// is erased, because a partial strip would leave remnants behind.
 			if (!(IsLower == lower) || !(IsRight == right)) {
-				OldRect = EditRect(OldRect);
+				OldRect = IncludeBorder(OldRect);
 				Graph.FillRectangle(EraseBrush, OldRect);
 				EraseBrush.Dispose();
 				Graph.Dispose();
@@ -268,7 +268,7 @@ namespace ScreenMemo
 				} else {
 					Rec = new System.Drawing.Rectangle(OldRect.X, OldRect.Y, Difference, OldRect.Height);
 				}
-				Rec = EditRect(Rec);
+				Rec = IncludeBorder(Rec);
 					Graph.FillRectangle(EraseBrush, Rec);
 			}
 
@@ -283,14 +283,14 @@ namespace ScreenMemo
 				} else {
 					Rec = new System.Drawing.Rectangle(OldRect.X, OldRect.Y, OldRect.Width, Difference);
 				}
-				Rec = EditRect(Rec);
+				Rec = IncludeBorder(Rec);
 					Graph.FillRectangle(EraseBrush, Rec);
 			}
 
 			EraseBrush.Dispose();
 			Graph.Dispose();
 		}
-		private System.Drawing.Rectangle EditRect(System.Drawing.Rectangle rect)
+		private System.Drawing.Rectangle IncludeBorder(System.Drawing.Rectangle rect)
 		{
 			//枠線が無いと四角が消えない
 			return new System.Drawing.Rectangle(rect.X - 1, rect.Y - 1, rect.Width + 2, rect.Height + 2);
