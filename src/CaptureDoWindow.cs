@@ -210,9 +210,8 @@ namespace ScreenMemo
 			int X = DX;
 			int Y = DY;
 			//四角の横幅と高さを取得
-			Width = System.Math.Abs((DX - UX));
-			// Example: drag from (50,80) to (20,100) gives X=20, Y=80, Width=30, Height=20.
-			Height = System.Math.Abs((DY - UY));
+			Width = System.Math.Abs(DX - UX);
+			Height = System.Math.Abs(DY - UY);
 			//左上に向かってドラッグした場合でもドラッグ開始地点からの四角を描く
 			if (DX > UX) {
 				X = X - Width;
@@ -220,6 +219,7 @@ namespace ScreenMemo
 			if (DY > UY) {
 				Y = Y - Height;
 			}
+			// Example: drag from (50,80) to (20,100) gives X=20, Y=80, Width=30, Height=20.
 			return new System.Drawing.Rectangle(X, Y, Width, Height);
 		}
 
@@ -246,7 +246,7 @@ namespace ScreenMemo
 
 			// When the drag crosses the start point to another quadrant, the whole old rectangle
 			// is erased, because a partial strip would leave remnants behind.
-			if (!(IsLower == lower) || !(IsRight == right)) {
+			if (IsLower != lower || IsRight != right) {
 				OldRect = IncludeBorder(OldRect);
 				Graph.FillRectangle(EraseBrush, OldRect);
 				EraseBrush.Dispose();
